@@ -83,7 +83,7 @@ namespace TypingMasterUserControl.Controls
             
             // Falls back to 30 portions' words when the setting is empty. Convert.ToInt16 throws
             // on non-numeric text or values outside the Int16 range.
-            globalChunkSize = (!string.IsNullOrEmpty(_globalDatabase.GetSetting(AllSetting.GlobalChunkSize.ToString()))) ? Convert.ToInt16(_globalDatabase.GetSetting(AllSetting.GlobalChunkSize.ToString())) : 30;
+            globalChunkSize = (!string.IsNullOrEmpty(_globalDatabase.GetSetting(AllSetting.ChunkSize.ToString()))) ? Convert.ToInt16(_globalDatabase.GetSetting(AllSetting.ChunkSize.ToString())) : 30;
             isKeyBoardInstalled = CommonMethod.IsKeyBoardInstalled(FormalCons.TWO_LETTER_ISO_LANGUAGE_NAME);
             
             // Only single spaces split words here. Runs of spaces yield empty entries that still

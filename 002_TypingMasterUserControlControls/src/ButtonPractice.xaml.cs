@@ -73,7 +73,8 @@ namespace TypingMasterUserControl.Controls
                     .ToDictionary(obj => obj.Key, obj => obj.Value);
 
                 // This must run before selectedKeyValue is read below, because it fills that list.
-                // With no words, the lookup of key 0 throws and the message box shows the error.
+                // With no words, reading the first character throws and the message box shows the
+                // error.
                 SetSelectedKeyAndIndex(0);
 
                 // Update CurrentWord
@@ -146,7 +147,9 @@ namespace TypingMasterUserControl.Controls
             if( index < 12)
             {
                 selectedIndex = index;
-                if(circle == 1)
+                // Once a lesson of one page is over, the branch below skips the lookup past its
+                // last item.
+                if(circle == 1 && LessonList.IsLessonOver == false)
                 {
                     selectedKeyValue = ucCompleteKeyboard.ButtonFindNextWord(keyValuePairs[index]);
                 }
@@ -181,9 +184,9 @@ namespace TypingMasterUserControl.Controls
                 
                 if (isCharMatched || ((e.Key.ToString().ToLower() == "space") && (selectedKeyValue[subIndex] == " ")))
                 {
-                    // A match on the first of several characters moves inside the word. Any other
-                    // match completes the word, disables its button and selects the next one.
-                    if (selectedKeyValue.Count > 1 && subIndex == 0) // fisrt time
+                    // A match before the last character moves inside the word. A match on the
+                    // last one completes the word, disables its button and selects the next one.
+                    if (subIndex < selectedKeyValue.Count - 1)
                     {
                         subIndex++;
                     }

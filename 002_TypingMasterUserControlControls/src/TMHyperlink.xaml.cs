@@ -52,7 +52,7 @@ namespace TypingMasterUserControl.Controls
             try
             {
                 // Hands the address to the shell, which opens it in the default browser.
-                Process.Start(e.Uri.ToString());
+                Process.Start(new ProcessStartInfo(e.Uri.ToString()) { UseShellExecute = true });
                 // Marked handled only when the launch succeeded.
                 e.Handled = true;
             }

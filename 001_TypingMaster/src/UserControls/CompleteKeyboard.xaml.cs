@@ -7,8 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using TypingMaster.Controller;
-using TypingMaster.FingureKeyBoard;
 using TypingMaster.utility;
 using Typing.Master.Core;
 using static Typing.Master.Core.TypingReport;

@@ -149,22 +149,15 @@ namespace Typing.Master.Core
         /// </summary>
         public void SyncData(string url, bool isContent = false)
         {
-            List<LessonStory> rows;
             try
             {
                 using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
                 string json = client.GetStringAsync(url).GetAwaiter().GetResult();
-                rows = JsonSerializer.Deserialize<List<LessonStory>>(json, new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
-            }
-            catch (Exception ex)
-            {
-                GlobalExtensionMethod.WriteLog(ex.Message, "@@ SyncData--", url);
-                return;
-            }
+                var rows = JsonSerializer.Deserialize<List<LessonStory>>(json, new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
 
-            using (var connection = Open())
-            using (var transaction = connection.BeginTransaction())
-            {
+                using var connection = Open();
+                // All rows or none: an error part-way rolls the merge back.
+                using var transaction = connection.BeginTransaction();
                 foreach (LessonStory row in rows ?? new List<LessonStory>())
                 {
                     using var update = connection.CreateCommand();
@@ -183,6 +176,11 @@ namespace Typing.Master.Core
                     }
                 }
                 transaction.Commit();
+            }
+            catch (Exception ex)
+            {
+                GlobalExtensionMethod.WriteLog(ex.Message, "@@ SyncData--", url);
+                return;
             }
             LessonList.Lessons = GetStories();
         }

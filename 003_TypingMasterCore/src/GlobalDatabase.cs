@@ -100,11 +100,7 @@ namespace Typing.Master.Core
         /// </summary>
         public string GetSetting(string name)
         {
-            using var connection = Open();
-            using var command = connection.CreateCommand();
-            command.CommandText = "SELECT Value FROM Setting WHERE Name = $name";
-            command.Parameters.AddWithValue("$name", name);
-            return command.ExecuteScalar() as string ?? string.Empty;
+            return Scalar("SELECT Value FROM Setting WHERE Name = $name", ("$name", name)) as string ?? string.Empty;
         }
 
         public void SaveSetting(AllSetting name, string value)
@@ -187,22 +183,14 @@ namespace Typing.Master.Core
 
         private bool EssayNameTaken(string name, int exceptId)
         {
-            using var connection = Open();
-            using var command = connection.CreateCommand();
-            command.CommandText = "SELECT COUNT(*) FROM LessonStory WHERE Lesson = 10 AND Name = $name AND ID <> $id";
-            command.Parameters.AddWithValue("$name", name);
-            command.Parameters.AddWithValue("$id", exceptId);
-            return Convert.ToInt32(command.ExecuteScalar()) > 0;
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM LessonStory WHERE Lesson = 10 AND Name = $name AND ID <> $id", ("$name", name), ("$id", exceptId))) > 0;
         }
 
         private List<LessonStory> Query(string sql, params (string Name, object Value)[] parameters)
         {
             var stories = new List<LessonStory>();
             using var connection = Open();
-            using var command = connection.CreateCommand();
-            command.CommandText = sql;
-            foreach (var (name, value) in parameters)
-                command.Parameters.AddWithValue(name, value);
+            using var command = Command(connection, sql, parameters);
             using var reader = command.ExecuteReader();
             while (reader.Read())
             {
@@ -222,11 +210,24 @@ namespace Typing.Master.Core
         private int Execute(string sql, params (string Name, object Value)[] parameters)
         {
             using var connection = Open();
-            using var command = connection.CreateCommand();
+            using var command = Command(connection, sql, parameters);
+            return command.ExecuteNonQuery();
+        }
+
+        private object Scalar(string sql, params (string Name, object Value)[] parameters)
+        {
+            using var connection = Open();
+            using var command = Command(connection, sql, parameters);
+            return command.ExecuteScalar();
+        }
+
+        private static SqliteCommand Command(SqliteConnection connection, string sql, (string Name, object Value)[] parameters)
+        {
+            var command = connection.CreateCommand();
             command.CommandText = sql;
             foreach (var (name, value) in parameters)
                 command.Parameters.AddWithValue(name, value);
-            return command.ExecuteNonQuery();
+            return command;
         }
 
         private SqliteConnection Open()

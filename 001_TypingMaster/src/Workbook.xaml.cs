@@ -21,7 +21,6 @@ namespace TypingMaster
         private WordPractice _wordPractice;
         private ParagraphPractice _paragraphPractice;
         private EssayPractice _essayPractice;
-        private TypingReportUserControl _report;
         private int _secondsLeft;
 
         public Workbook()
@@ -50,14 +49,15 @@ namespace TypingMaster
         /// </summary>
         private void ShowPractice()
         {
-            int row = _lesson.Lesson == 10 ? 0 : Convert.ToInt32(_lesson.Chapter.Split('.')[1]);
             if (_lesson.Lesson == 10)
             {
                 _essayPractice = new EssayPractice();
                 _essayPractice.ReportClicked += (sender, e) => ShowReport();
                 PracticeArea.Children.Add(_essayPractice);
+                return;
             }
-            else if (row <= 2)
+            int row = Convert.ToInt32(_lesson.Chapter.Split('.')[1]);
+            if (row <= 2)
             {
                 _buttonPractice = new ButtonPractice();
                 PracticeArea.Children.Add(_buttonPractice);
@@ -124,12 +124,12 @@ namespace TypingMaster
             _timer.Stop();
             if (_essayPractice == null)
                 TypingReport.CalculateTypingReport(_lesson.Content);
-            _report = new TypingReportUserControl();
-            _report.OnEssayClicked += Report_OnEssayClicked;
+            var report = new TypingReportUserControl();
+            report.OnEssayClicked += Report_OnEssayClicked;
             PracticeArea.Children.Clear();
-            PracticeArea.Children.Add(_report);
+            PracticeArea.Children.Add(report);
             PracticeArea.IsEnabled = true;
-            _report.Load();
+            report.Load();
             BtnPause.IsEnabled = false;
         }
 

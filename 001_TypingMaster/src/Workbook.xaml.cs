@@ -22,6 +22,7 @@ namespace TypingMaster
         private ParagraphPractice _paragraphPractice;
         private EssayPractice _essayPractice;
         private int _secondsLeft;
+        private DateTime? _pausedAt;
 
         public Workbook()
         {
@@ -35,6 +36,8 @@ namespace TypingMaster
 
             CbFontSize.ComboSelectedIndex(_globalDatabase.GetSetting(AllSetting.FontSize.ToString()));
             LblLesson.Content = _lesson.Lesson == 10 ? _lesson.Name : $"{_lesson.Chapter} {_lesson.Name}";
+            // Only the essay reads the Backspace setting.
+            ChkBackSpace.Visibility = _lesson.Lesson == 10 ? Visibility.Visible : Visibility.Collapsed;
             ShowPractice();
 
             _secondsLeft = GlobalVariable.SelectedTime * 60;
@@ -166,10 +169,19 @@ namespace TypingMaster
 
         private void BtnPause_Click(object sender, RoutedEventArgs e)
         {
+            // The report's clock leaves out the time spent paused. A finished essay stops the
+            // timer too, with no pause to leave out.
             if (_timer.IsEnabled)
+            {
                 _timer.Stop();
+                _pausedAt = DateTime.Now;
+            }
             else
+            {
+                TypingReport.StartTime += DateTime.Now - (_pausedAt ?? DateTime.Now);
+                _pausedAt = null;
                 _timer.Start();
+            }
             BtnPause.Content = _timer.IsEnabled ? "Pause" : "Resume";
             _wordPractice?.ToggleWordsTextBox();
             _paragraphPractice?.ToggleParagraphTextBox();
@@ -192,6 +204,15 @@ namespace TypingMaster
         {
             _timer.Stop();
             this.NavigateTo()?.Navigate(new Lessons());
+        }
+
+        /// <summary>
+        /// The key drill takes its keys from the page, so the page holds the focus from the start.
+        /// </summary>
+        private void Page_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (_buttonPractice != null)
+                Focus();
         }
 
         private void Page_Unloaded(object sender, RoutedEventArgs e) => _timer.Stop();

@@ -50,7 +50,6 @@ namespace TypingMaster
         private void SetupUI()
         {
             tbLesson.SelectedIndex = Constant.SelectedLesson;
-            Height = GlobalExtensionMethod.Height;
             Width = GlobalExtensionMethod.Width;
 
             foreach (var tabItem in new[] { tiLesson1, tiLesson2, tiLesson3, tiLesson4, tiLesson5, tiLesson6, tiLesson7, tiLesson8, tiLesson9, tiLesson10 })
@@ -155,13 +154,14 @@ namespace TypingMaster
 
         private void GoLeft()
         {
-            tbLesson.SelectedIndex -= 1;
+            if (tbLesson.SelectedIndex > 0)
+                tbLesson.SelectedIndex -= 1;
         }
 
         private void TbLesson_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // SelectedIndex is -1 when no tab is selected, for example after GoLeft on the first
-            // tab. Skipping it keeps Constant.SelectedLesson a valid index.
+            // SelectedIndex is -1 when no tab is selected. Skipping it keeps
+            // Constant.SelectedLesson a valid index.
             if ((sender as TabControl).SelectedIndex != -1)
             {
                 Constant.SelectedLesson = (sender as TabControl).SelectedIndex;

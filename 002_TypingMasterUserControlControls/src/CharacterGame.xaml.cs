@@ -28,6 +28,8 @@ namespace TypingMasterUserControl.Controls
         {
             InitializeComponent();
             KeyDown += MainWindow_KeyDown;
+            // Leaving the page by any way stops the game, so no balloon falls unseen.
+            Unloaded += (sender, e) => Exit();
         }       
 
         /// <summary>

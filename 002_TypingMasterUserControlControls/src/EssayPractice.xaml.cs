@@ -316,8 +316,10 @@ namespace TypingMasterUserControl.Controls
 
         public void BuildReport()
         {
-            //Add last chunk
-            AddChunkRecord();
+            // Add the portion on screen. After Enter on the last portion chunks is empty and
+            // GetContentInChunks has recorded it already.
+            if (chunks.Any())
+                AddChunkRecord();
 
             StringBuilder sb = new StringBuilder();//Stringbuilder for lesson content typing report
 

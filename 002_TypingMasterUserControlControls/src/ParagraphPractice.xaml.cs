@@ -144,11 +144,15 @@ namespace TypingMasterUserControl.Controls
         }
 
         /// <summary>
-        /// Runs before KeyDown. Any key that is unmapped or not the required value is swallowed and
-        /// logged as wrong, so KeyDown only sees the correct key.
+        /// Runs before KeyDown. Shift and the other modifiers pass, as they are held for the next
+        /// key, not typed. Any other key that is unmapped or not the required value is swallowed
+        /// and logged as wrong, so KeyDown only sees the correct key.
         /// </summary>
         private void ParagraphInputTextBox_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            Key key = e.Key == Key.System ? e.SystemKey : e.Key;
+            if (key is Key.LeftShift or Key.RightShift or Key.LeftCtrl or Key.RightCtrl or Key.LeftAlt or Key.RightAlt or Key.CapsLock)
+                return;
             KeyValuePair<string, string> NextCharSpecial = e.GetKeyNameAndValue(FormalCons.NextCharValue, false);
             if (string.IsNullOrEmpty(NextCharSpecial.Key) || NextCharSpecial.Value != RequiredValue)
             {

@@ -26,11 +26,6 @@ namespace Typing.Master.Core
         };
 
         /// <summary>
-        /// Height of the screen's work area.
-        /// </summary>
-        public static double Height => SystemParameters.WorkArea.Height;
-
-        /// <summary>
         /// Width of the screen's work area.
         /// </summary>
         public static double Width => SystemParameters.WorkArea.Width;

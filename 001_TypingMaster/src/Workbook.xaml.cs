@@ -158,9 +158,7 @@ namespace TypingMaster
         {
             if (_buttonPractice == null || !_timer.IsEnabled || LessonList.IsLessonOver)
                 return;
-            Key key = e.Key == Key.System ? e.SystemKey : e.Key;
-            // Shift and the other modifiers are held for the next key, not typed themselves.
-            if (key is Key.LeftShift or Key.RightShift or Key.LeftCtrl or Key.RightCtrl or Key.LeftAlt or Key.RightAlt or Key.CapsLock)
+            if (e.IsModifier())
                 return;
             _buttonPractice.HandleKeyDown(e);
             _buttonPractice.KeyboardHighLight(ChkSound.IsChecked == true, e.GetKey());

@@ -150,8 +150,7 @@ namespace TypingMasterUserControl.Controls
         /// </summary>
         private void ParagraphInputTextBox_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            Key key = e.Key == Key.System ? e.SystemKey : e.Key;
-            if (key is Key.LeftShift or Key.RightShift or Key.LeftCtrl or Key.RightCtrl or Key.LeftAlt or Key.RightAlt or Key.CapsLock)
+            if (e.IsModifier())
                 return;
             KeyValuePair<string, string> NextCharSpecial = e.GetKeyNameAndValue(FormalCons.NextCharValue, false);
             if (string.IsNullOrEmpty(NextCharSpecial.Key) || NextCharSpecial.Value != RequiredValue)

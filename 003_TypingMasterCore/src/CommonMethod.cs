@@ -44,6 +44,15 @@ namespace Typing.Master.Core
         }
 
         /// <summary>
+        /// True for Shift and the other modifiers, which are held for the next key, not typed.
+        /// </summary>
+        public static bool IsModifier(this KeyEventArgs e)
+        {
+            Key key = e.Key == Key.System ? e.SystemKey : e.Key;
+            return key is Key.LeftShift or Key.RightShift or Key.LeftCtrl or Key.RightCtrl or Key.LeftAlt or Key.RightAlt or Key.CapsLock;
+        }
+
+        /// <summary>
         /// Posts a registration to the maker's server. A failure is logged, never thrown.
         /// </summary>
         public static void PostKey(string key, string info, string language, string email)

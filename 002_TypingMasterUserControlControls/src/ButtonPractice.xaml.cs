@@ -297,8 +297,8 @@ namespace TypingMasterUserControl.Controls
             {
                 if (!string.IsNullOrEmpty(item))
                 {
-                    // Non-empty tokens are taken in order, but every third one is replaced by a
-                    // single-space entry. For example, "a b c d e" gives a, b, " ", d, e.
+                    // Non-empty tokens are taken in order, with a single-space entry after every
+                    // two. For example, "a b c d e" gives a, b, " ", c, d, " ", e.
                     if(count < 2)
                     {
                         words.Add(item);
@@ -307,7 +307,8 @@ namespace TypingMasterUserControl.Controls
                     else
                     {
                         words.Add(" ");
-                        count = 0;
+                        words.Add(item);
+                        count = 1;
                     }
                     
 

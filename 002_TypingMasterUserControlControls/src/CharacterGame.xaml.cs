@@ -137,6 +137,9 @@ namespace TypingMasterUserControl.Controls
                             MissedCountLabel.Content = GlobalCons.MISSED + $" : {_missedCount}";
                             GameCanvas.Children.Clear();
                         }
+                        // The game is over: no balloon is left to score, move or be missed.
+                        _balloons.Clear();
+                        return;
                     }
                 }
             }

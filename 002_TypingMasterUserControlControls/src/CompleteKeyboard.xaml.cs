@@ -129,9 +129,16 @@ namespace TypingMasterUserControl.Controls
                 if (secondRequiredKey != null &&
                     (!e.KeyboardDevice.IsKeyDown(secondRequiredKey.Value) || e.Key != requiredKey))
                 {
+                    // The target key with another modifier held than the required one is a mistake.
+                    if (e.Key == requiredKey)
+                    {
+                        e.Handled = true;
+                        HandleWrongKey(e, NextChar);
+                        return;
+                    }
                     // The modifiers are excluded so that pressing them never counts as the target
                     // key. Pressing the expected modifier itself is not counted as wrong, because
-                    // its name appears in NextChar.
+                    // its name is a part of NextChar.
                     CheckAndHandleKey(e, requiredKey, NextChar, new List<Key> { Key.LeftShift, Key.RightShift, Key.RightAlt });
                     return;
                 }
@@ -169,9 +176,9 @@ namespace TypingMasterUserControl.Controls
             }    
             if (excludedKeys.Contains(e.Key) || e.Key != targetKey)
             {
-                // This is a case-insensitive substring test on key names. Any key whose name
-                // appears inside NextChar is swallowed without being counted.
-                if (!NextChar.ToLower().Contains(e.Key.ToString().ToLower()))
+                // This is a case-insensitive test on key names. A key whose name is one of the
+                // "|"-separated parts of NextChar is swallowed without being counted.
+                if (!NextChar.ToLower().Split('|').Contains(e.Key.ToString().ToLower()))
                     HandleWrongKey(e, NextChar);
                 e.Handled = true;
             }

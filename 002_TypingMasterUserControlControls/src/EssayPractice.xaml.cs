@@ -203,6 +203,8 @@ namespace TypingMasterUserControl.Controls
 
                 //Clean all content puit done at typer end
                 this.rtbUserContent.Clear();
+                // The cleared box starts at its first line again, and so does the scrolling.
+                scrollPosition = 1;
                 this.rtbUserContent.Focus();
 
                 // ApplicationIdle defers the caret reset until pending input and layout have run,

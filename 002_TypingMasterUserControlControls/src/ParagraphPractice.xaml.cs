@@ -30,7 +30,9 @@ namespace TypingMasterUserControl.Controls
         private void ParagraphInputTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
             string RightWordTyped = ParagraphInputTextBox.Text;
-            TypingReport.TotalWordTyped++;
+            // Load's clearing of the box is no keystroke.
+            if (RightWordTyped.Length > 0)
+                TypingReport.TotalWordTyped++;
             
             // Completion needs the whole input to equal the lesson text.
             if (RightWordTyped == CenterTextBlock.Text)

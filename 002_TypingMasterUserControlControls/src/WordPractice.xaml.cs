@@ -23,9 +23,10 @@ namespace TypingMasterUserControl.Controls
         {
 
             string currentInput = InputTextBox.Text;
-            // This runs on every text change, including those raised by Clear and by removing a
-            // rejected character, so the count exceeds the keystrokes typed.
-            TypingReport.TotalWordTyped++;
+            // Only changes that add text count, so Clear and the removal of a rejected character
+            // are not counted as keystrokes.
+            if (e.Changes.Sum(c => c.AddedLength - c.RemovedLength) > 0)
+                TypingReport.TotalWordTyped++;
             if (currentWordIndex < words.Length && words[currentWordIndex].StartsWith(currentInput, StringComparison.Ordinal))
             {
                 if (currentInput == words[currentWordIndex])
@@ -55,11 +56,12 @@ namespace TypingMasterUserControl.Controls
                 if (currentInput.Length > 0 && currentWordIndex < words.Length)
                 {
                     ucCompleteKeyboard.WrongButtonPressed(currentInput.LastOrDefault().ToString().ToUpper(), GlobalDatabase.Music.IsChecked.Value, string.Empty);
-                    // The input is a correct prefix plus one wrong character, so the expected
-                    // character sits at the same position in the current word.
-                    TypingReport.WrongChar(currentInput.LastOrDefault().ToString(), words[currentWordIndex][currentInput.Length - 1].ToString());
-                    // Setting Text fires this handler again. The shortened input is a prefix of
-                    // the word, so the mistake is not recorded twice.
+                    // Typed one by one, the input is a correct prefix plus one wrong character, so
+                    // the expected character sits at the same position in the current word. Input
+                    // longer than the word is set against the word's last character.
+                    TypingReport.WrongChar(currentInput.LastOrDefault().ToString(), words[currentWordIndex][Math.Min(currentInput.Length, words[currentWordIndex].Length) - 1].ToString());
+                    // Setting Text fires this handler again. Once the shortened input is a prefix
+                    // of the word, the mistake is not recorded twice.
                     InputTextBox.Text = currentInput.Substring(0, currentInput.Length - 1);
                     InputTextBox.CaretIndex = InputTextBox.Text.Length; // Adjust the caret position as needed
                 }

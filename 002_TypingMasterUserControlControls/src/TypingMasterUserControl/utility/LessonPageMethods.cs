@@ -18,9 +18,8 @@ namespace TypingMasterUserControl.utility
     public class LessonPageMethods
     {
         /// <summary>
-        /// Completed is a comma-separated list of lesson identifiers. A list with commas is matched
-        /// against each label's Uid, while a single value with no comma is resolved with FindName,
-        /// so it must equal the label's x:Name.
+        /// Completed is a comma-separated list of lesson identifiers, each matched against a
+        /// label's Uid, as is a single value with no comma.
         /// </summary>
         public static void UpdateCompletedLessons(TabControl tbLesson)
         {
@@ -47,7 +46,7 @@ namespace TypingMasterUserControl.utility
                     }
                     else
                     {
-                        LessonLabel lesson = (LessonLabel)tbLesson.FindName(GlobalDatabase.UserDetail.Completed);
+                        LessonLabel lesson = (LessonLabel)tbLesson.FindElementByUid(GlobalDatabase.UserDetail.Completed);
                         lesson.LIcon = "◉";
                         lesson.CustomForeground = Brushes.DarkGreen;
                     }
@@ -161,10 +160,10 @@ namespace TypingMasterUserControl.utility
             if (string.IsNullOrEmpty(wrongItems))
             {
                 System.Windows.Documents.FlowDocument myFlowDoc = new System.Windows.Documents.FlowDocument();
-                // The editor text is replaced before saving: a leading space is added, and curly
-                // quotes and apostrophes become straight double quotes. The saved text is this
-                // rewritten form.
-                myFlowDoc.Blocks.Add(new System.Windows.Documents.Paragraph(new System.Windows.Documents.Run(" " + txtStoryContent.Text().Replace("“", "\"").Replace("”", "\"").Replace("'", "\""))));
+                // The editor text is replaced before saving: a leading space is added, curly
+                // quotes become straight double quotes and curly apostrophes straight ones. The
+                // saved text is this rewritten form.
+                myFlowDoc.Blocks.Add(new System.Windows.Documents.Paragraph(new System.Windows.Documents.Run(" " + txtStoryContent.Text().Replace("“", "\"").Replace("”", "\"").Replace("’", "'"))));
                 txtStoryContent.Document = myFlowDoc;
                 // An empty Uid means a new essay to insert; otherwise Uid holds the ID of the
                 // essay to update. An empty message from the database call means success.

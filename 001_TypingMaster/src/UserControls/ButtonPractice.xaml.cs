@@ -369,7 +369,8 @@ namespace TypingMaster.UserControls
                     else
                     {
                         data.Add(" ");
-                        tempCount = 0;
+                        data.Add(item);
+                        tempCount = 1;
                     }
                 }
             }

@@ -138,8 +138,15 @@ namespace TypingMaster.UserControls
                 // Ensure the correct modifier and target keys are pressed
                 if (modifierKey.HasValue && (!e.KeyboardDevice.IsKeyDown(modifierKey.Value) || e.Key != targetKey))
                 {
-                    // Shift and RightAlt presses land here too. When the pressed key's name
-                    // appears in NextChar (LeftShift for "LeftShift|D1") it is swallowed but not
+                    // The target key with another modifier held than the required one is wrong.
+                    if (e.Key == targetKey)
+                    {
+                        e.Handled = true;
+                        HandleWrongKey(e, NextChar, workbookDTO);
+                        return;
+                    }
+                    // Shift and RightAlt presses land here too. When the pressed key's name is a
+                    // part of NextChar (LeftShift for "LeftShift|D1") it is swallowed but not
                     // counted as wrong.
                     CheckAndHandleKey(e, targetKey, NextChar, workbookDTO, new List<Key> { Key.LeftShift, Key.RightShift, Key.RightAlt });
                 }
@@ -179,9 +186,9 @@ namespace TypingMaster.UserControls
             // A press matching the target is left unhandled so the text input still receives it.
             if (excludedKeys.Contains(e.Key) || e.Key != targetKey)
             {
-                // This is a case-insensitive substring test on the Key name against the whole
-                // NextChar string.
-                if (!NextChar.ToLower().Contains(e.Key.ToString().ToLower()))
+                // This is a case-insensitive test of the Key name against the "|"-separated
+                // parts of NextChar.
+                if (!NextChar.ToLower().Split('|').Contains(e.Key.ToString().ToLower()))
                 {
                     HandleWrongKey(e, NextChar, workbookDTO);
                 }

@@ -23,9 +23,10 @@ namespace TypingMaster.UserControls
 
         private void InputTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Counts every text change, including the ones this handler causes by clearing or
-            // trimming the box.
-            TypingReport.TotalWordTyped += 1;
+            // Counts the text changes that add text, not the ones this handler causes by clearing
+            // or trimming the box.
+            if (e.Changes.Sum(c => c.AddedLength - c.RemovedLength) > 0)
+                TypingReport.TotalWordTyped += 1;
             string typedText = InputTextBox.Text;
             // The index check must come first, so that words[currentWordIndex] is never read past
             // the last word.
@@ -59,7 +60,7 @@ namespace TypingMaster.UserControls
                 if (typedText.Length > 0)
                 {
                     ucCompleteKeyboard.WrongButtonPressed(typedText.Last().ToString().ToUpper(), GlobalDatabase.Music.IsChecked.Value, true, "");
-                    TypingReport.WrongChar(typedText.Last().ToString(), words[currentWordIndex][typedText.Length - 1].ToString());
+                    TypingReport.WrongChar(typedText.Last().ToString(), words[currentWordIndex][Math.Min(typedText.Length, words[currentWordIndex].Length) - 1].ToString());
                     InputTextBox.Text = typedText.Substring(0, typedText.Length - 1);
                     InputTextBox.CaretIndex = InputTextBox.Text.Length;
 
@@ -119,8 +120,10 @@ namespace TypingMaster.UserControls
                         {
                             NextChar = string.Empty;
                         }
+                        // The first, longest match is the next key.
+                        KeyboardHighLight();
+                        return;
                     }
-                    KeyboardHighLight();
                 }
             }
         }

@@ -235,8 +235,7 @@ namespace TypingMasterUserControl.Controls
             if (MainStackpanel.Children[index] is Button button)
             {
                 button.Foreground = new SolidColorBrush(Colors.Red);
-                TypingReport.WrongCharList.Add(new MiniSummary { PressedChar = pressedKey, RequiredChar = selectedKeyValue[subIndex]
-                    .ToString() });
+                TypingReport.WrongCharList.Add(new MiniSummary { PressedChar = pressedKey, RequiredChar = selectedKeyValue[subIndex] });
                 // Assuming button.Content is a TextBlock with Run children
                 if (button.Content is TextBlock)
                 {
@@ -246,7 +245,7 @@ namespace TypingMasterUserControl.Controls
                     {
                         Run info = (Run)textBlock.Inlines.ElementAtOrDefault(subIndex);
 
-                        if (info.Text == GetValidValue(selectedKeyValue[subIndex].ToString()))
+                        if (info.Text == GetValidValue(selectedKeyValue[subIndex]))
                         {
                         }
                     }
@@ -332,7 +331,7 @@ namespace TypingMasterUserControl.Controls
             var info = Typing.Master.Core.FormalCons.NextCharValue.FirstOrDefault(o => o.Value == value);
             if (!string.IsNullOrEmpty(info.Key))
             {
-                NextChar = info.Key.ToString();
+                NextChar = info.Key;
             }
             else NextChar = string.Empty;
         }

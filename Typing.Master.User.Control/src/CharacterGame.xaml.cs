@@ -127,8 +127,7 @@ namespace TypingMasterUserControl.Controls
                     if (_missedCount >= 10)
                     {
                         Exit();
-                        var reultBox = MessageBox.Show(GlobalCons.GAME_OVER_MSG, GlobalCons.MSG_TYPE_INFO, MessageBoxButton.OK, MessageBoxImage.Information);
-                        if (reultBox == MessageBoxResult.OK)
+                        if (MessageBox.Show(GlobalCons.GAME_OVER_MSG, GlobalCons.MSG_TYPE_INFO, MessageBoxButton.OK, MessageBoxImage.Information) == MessageBoxResult.OK)
                         {
                             btnStartButton.IsEnabled = true;
                             slBallonAddSpeed.IsEnabled = true;
@@ -154,7 +153,7 @@ namespace TypingMasterUserControl.Controls
                 // Only the first matching balloon pops per key press; that is the oldest one still
                 // on screen with that letter. The break is needed after RemoveAt.
                 TextBlock textBlock = (TextBlock)balloon.Children[3];
-                if (textBlock.Text.ToString() == k.Value)
+                if (textBlock.Text == k.Value)
                 {
                     _typedCount += 1;
                     TotalCountLabel.Content = GlobalCons.TYPED_CHARACTERS + $" : {_typedCount}";

@@ -130,11 +130,11 @@ namespace TypingMasterUserControl.Controls
             this.rtbUserContent.IsEnabled = false;
             if (IsTimeComplete)
             {
-                MessageBoxResult mbr = MessageBox.Show(GlobalCons.WB_TIME_OVER, GlobalCons.MSG_TYPE_INFO, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                MessageBox.Show(GlobalCons.WB_TIME_OVER, GlobalCons.MSG_TYPE_INFO, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             else
             {
-                MessageBoxResult mbr = MessageBox.Show(GlobalCons.WB_COMPLETE_LSN, GlobalCons.MSG_TYPE_INFO, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                MessageBox.Show(GlobalCons.WB_COMPLETE_LSN, GlobalCons.MSG_TYPE_INFO, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
         /// <summary>
@@ -172,7 +172,7 @@ namespace TypingMasterUserControl.Controls
                     scrollPosition++;
                     //we have to scroll to next line
                     //here lines will be decide by rtbLessonContent blocks we have to use same
-                    rtbLessonContent.ScrollToVerticalOffset((Convert.ToInt32(scrollPosition) * 10));
+                    rtbLessonContent.ScrollToVerticalOffset(scrollPosition * 10);
                 }
             }
         }
@@ -250,7 +250,7 @@ namespace TypingMasterUserControl.Controls
             //NOTE: Other wise it will cause prob in exercise
             if (e.Key == Key.Return)
             {
-                double userContentlen = ((double)rtbUserContent.Text.Length / (double)rtbLessonContent.Text.Length) * 100;
+                double userContentlen = (double)rtbUserContent.Text.Length / rtbLessonContent.Text.Length * 100;
                 if (Convert.ToInt32(userContentlen) > 85)
                 {
                     GetContentInChunks();

@@ -39,13 +39,13 @@ namespace TypingMasterUserControl.Controls
             lblUserName.Content = GlobalDatabase.UserDetail.Name;
             // Completed is rounded to two decimals, and the same value feeds both the bar and its
             // label. For example, 87.456 shows as 87.46.
-            RCompleted.Value = Math.Round(Convert.ToDouble(TypingReport.Completed), 2);
-            RCompletedText.Text = Math.Round(Convert.ToDouble(TypingReport.Completed), 2).ToString();
-            RpbAccuracy.Value = Math.Round((double)TypingReport.Accuracy, 2);
-            RAccuracyText.Text = Math.Round((double)TypingReport.Accuracy, 2).ToString();
+            RCompleted.Value = Math.Round(TypingReport.Completed, 2);
+            RCompletedText.Text = Math.Round(TypingReport.Completed, 2).ToString();
+            RpbAccuracy.Value = Math.Round(TypingReport.Accuracy, 2);
+            RAccuracyText.Text = Math.Round(TypingReport.Accuracy, 2).ToString();
             // Unlike completion and accuracy, speed is shown unrounded.
-            RpbSpeed.Value = Convert.ToDouble(TypingReport.Speed);
-            RSpeedText.Text = Convert.ToDouble(TypingReport.Speed).ToString();
+            RpbSpeed.Value = TypingReport.Speed;
+            RSpeedText.Text = TypingReport.Speed.ToString();
             lblTime.Content = TypingReport.Time;
             lblWordType.Content = TypingReport.TotalWordTyped;
             lblBackSpace.Content = TypingReport.Backspace;

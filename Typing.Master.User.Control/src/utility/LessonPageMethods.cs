@@ -87,7 +87,7 @@ namespace TypingMasterUserControl.utility
                 VerticalContentAlignment = VerticalAlignment.Center
             }).ToList();
             // The smallest essay ID; IDs must fit in Int16 to convert.
-            LessonList.FirstEssayId = (int)(ListBoxItems.Select(o => Convert.ToInt16(o.Uid)).Min());
+            LessonList.FirstEssayId = ListBoxItems.Select(o => Convert.ToInt16(o.Uid)).Min();
             listStories.SelectedValuePath = "Uid";
             if (HasAccess)
             {

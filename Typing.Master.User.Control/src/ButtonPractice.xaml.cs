@@ -328,10 +328,10 @@ namespace TypingMasterUserControl.Controls
         {
             // This is a reverse lookup that finds the key whose mapped value is the expected
             // character. With no match, NextChar is left empty.
-            var info = Typing.Master.Core.FormalCons.NextCharValue.FirstOrDefault(o => o.Value == value);
-            if (!string.IsNullOrEmpty(info.Key))
+            var matchedEntry = Typing.Master.Core.FormalCons.NextCharValue.FirstOrDefault(o => o.Value == value);
+            if (!string.IsNullOrEmpty(matchedEntry.Key))
             {
-                NextChar = info.Key;
+                NextChar = matchedEntry.Key;
             }
             else NextChar = string.Empty;
         }

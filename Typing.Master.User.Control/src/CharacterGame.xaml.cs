@@ -27,7 +27,7 @@ namespace TypingMasterUserControl.Controls
         public CharacterGame()
         {
             InitializeComponent();
-            KeyDown += MainWindow_KeyDown;
+            KeyDown += CharacterGame_KeyDown;
             // Leaving the page by any way stops the game, so no balloon falls unseen.
             Unloaded += (sender, e) => Exit();
         }       
@@ -144,16 +144,16 @@ namespace TypingMasterUserControl.Controls
             }
         }
 
-        private void MainWindow_KeyDown(object sender, KeyEventArgs e)
+        private void CharacterGame_KeyDown(object sender, KeyEventArgs e)
         {
-            var k = CommonMethod.GetKeyNameAndValue(e, FormalCons.NextCharValue, false);
+            var pressed = CommonMethod.GetKeyNameAndValue(e, FormalCons.NextCharValue, false);
             for (int i = 0; i < _balloons.Count; i++)
             {
                 Canvas balloon = _balloons[i];
                 // Only the first matching balloon pops per key press; that is the oldest one still
                 // on screen with that letter. The break is needed after RemoveAt.
                 TextBlock textBlock = (TextBlock)balloon.Children[3];
-                if (textBlock.Text == k.Value)
+                if (textBlock.Text == pressed.Value)
                 {
                     _typedCount += 1;
                     TotalCountLabel.Content = GlobalCons.TYPED_CHARACTERS + $" : {_typedCount}";

@@ -250,8 +250,8 @@ namespace TypingMasterUserControl.Controls
             //NOTE: Other wise it will cause prob in exercise
             if (e.Key == Key.Return)
             {
-                double userContentlen = (double)rtbUserContent.Text.Length / rtbLessonContent.Text.Length * 100;
-                if (Convert.ToInt32(userContentlen) > 85)
+                double typedPercent = (double)rtbUserContent.Text.Length / rtbLessonContent.Text.Length * 100;
+                if (Convert.ToInt32(typedPercent) > 85)
                 {
                     GetContentInChunks();
                     //Collect all typed data for validtion by setting

@@ -16,9 +16,9 @@ namespace TypingMasterUserControl.Controls
         {
             InitializeComponent();
 
-            GlobalDatabase gb = new GlobalDatabase(FormalCons.ConnectionString);
+            GlobalDatabase globalDatabase = new GlobalDatabase(FormalCons.ConnectionString);
             // A null setting gives 0. Non-numeric text throws.
-            fontSize = Convert.ToInt32(gb.GetSetting("FontSize"));
+            fontSize = Convert.ToInt32(globalDatabase.GetSetting("FontSize"));
         }
 
         private string NextChar = string.Empty;

@@ -63,11 +63,11 @@ namespace TypingMasterUserControl.Controls
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
             string noOfChr = _globalDatabase.GetSetting(AllSetting.NoChr.ToString());
-            string classLvl = _globalDatabase.GetSetting(AllSetting.NoEssay.ToString());
+            string noOfEssay = _globalDatabase.GetSetting(AllSetting.NoEssay.ToString());
             string noOfWrd = _globalDatabase.GetSetting(AllSetting.NoWord.ToString());
             string chunkSize = _globalDatabase.GetSetting(AllSetting.ChunkSize.ToString());
             CbChar.ComboSelectedIndex(noOfChr);
-            CbEssay.ComboSelectedIndex(classLvl);
+            CbEssay.ComboSelectedIndex(noOfEssay);
             CbWords.ComboSelectedIndex(noOfWrd);
             cbChunkSize.ComboSelectedIndex(chunkSize);
 

@@ -103,10 +103,10 @@ namespace TypingMasterUserControl.Controls
                     string current = CenterTextBlock.Text.Substring(InputTextBox.Text.Length, index);
                     if (FormalCons.NextCharValue.Any(o => o.Value == current))
                     {
-                        var getstring = FormalCons.NextCharValue.FirstOrDefault(o => o.Value == current);
-                        if (!string.IsNullOrEmpty(getstring.Key))
+                        var matchedEntry = FormalCons.NextCharValue.FirstOrDefault(o => o.Value == current);
+                        if (!string.IsNullOrEmpty(matchedEntry.Key))
                         {
-                            NextChar = getstring.Key;
+                            NextChar = matchedEntry.Key;
                             KeyboardHighLight();
                             return;
                         }

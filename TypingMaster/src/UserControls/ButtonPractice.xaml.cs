@@ -356,21 +356,21 @@ namespace TypingMaster.UserControls
             // Empty pieces from repeated spaces are skipped.
             string[] spaceSplitedData = content.Split(' ');
             List<string> data = new List<string>();
-            int tempCount = 0;
+            int count = 0;
             foreach (var item in spaceSplitedData)
             {
                 if (!string.IsNullOrEmpty(item))
                 {
-                    if (tempCount < 2)
+                    if (count < 2)
                     {
                         data.Add(item);
-                        tempCount++;
+                        count++;
                     }
                     else
                     {
                         data.Add(" ");
                         data.Add(item);
-                        tempCount = 1;
+                        count = 1;
                     }
                 }
             }
@@ -389,10 +389,10 @@ namespace TypingMaster.UserControls
         {
             // Reverse lookup for the key name whose value is the character. An unknown character
             // clears NextChar.
-            var patternName = Constant.NextCharValue.FirstOrDefault(o => o.Value == value);
-            if (!string.IsNullOrEmpty(patternName.Key))
+            var matchedEntry = Constant.NextCharValue.FirstOrDefault(o => o.Value == value);
+            if (!string.IsNullOrEmpty(matchedEntry.Key))
             {
-                this.NextChar = patternName.Key;
+                this.NextChar = matchedEntry.Key;
             }
             else
             {

@@ -111,10 +111,10 @@ namespace TypingMaster.UserControls
                     // NextChar.
                     if (Constant.NextCharValue.Any(o => o.Value == maxChar))
                     {
-                        var z = Constant.NextCharValue.FirstOrDefault(o => o.Value == maxChar);
-                        if (!string.IsNullOrEmpty(z.Key))
+                        var matchedEntry = Constant.NextCharValue.FirstOrDefault(o => o.Value == maxChar);
+                        if (!string.IsNullOrEmpty(matchedEntry.Key))
                         {
-                            NextChar = z.Key;
+                            NextChar = matchedEntry.Key;
                         }
                         else
                         {

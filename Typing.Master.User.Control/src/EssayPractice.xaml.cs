@@ -68,7 +68,7 @@ namespace TypingMasterUserControl.Controls
             //Set Language encoding
             GlobalExtensionMethod.SetCulture(rtbUserContent, FormalCons.CULTURE);
 
-            int fontSize = Convert.ToInt32(_globalDatabase.GetSetting("FontSize"));
+            int fontSize = Convert.ToInt32(_globalDatabase.GetSetting(AllSetting.FontSize.ToString()));
             rtbLessonContent.FontSize = fontSize;
             rtbUserContent.FontSize = fontSize;
             // Cleared so that later Loaded events reload the lesson unless the host sets "Report"

@@ -18,7 +18,7 @@ namespace TypingMasterUserControl.Controls
 
             GlobalDatabase globalDatabase = new GlobalDatabase(FormalCons.ConnectionString);
             // A null setting gives 0. Non-numeric text throws.
-            fontSize = Convert.ToInt32(globalDatabase.GetSetting("FontSize"));
+            fontSize = Convert.ToInt32(globalDatabase.GetSetting(AllSetting.FontSize.ToString()));
         }
 
         private string NextChar = string.Empty;

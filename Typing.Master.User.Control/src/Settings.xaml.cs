@@ -20,13 +20,13 @@ namespace TypingMasterUserControl.Controls
         private void SyncContent_Click(object sender, RoutedEventArgs e)
         {
             _globalDatabase.SyncData(GlobalCons.CONTENT_URL, isContent: true);
-            MessageBox.Show(GlobalCons.CONTENT_UPDATE_SMS, "Information", MessageBoxButton.OK, MessageBoxImage.Information);
+            MessageBox.Show(GlobalCons.CONTENT_UPDATE_SMS, GlobalCons.MSG_TYPE_INFO, MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
         private void SyncData_Click(object sender, RoutedEventArgs e)
         {
             _globalDatabase.SyncData(GlobalCons.LESSONS_DATA_URL);
-            MessageBox.Show(GlobalCons.LESSON_UPDATE_SMS, "Information", MessageBoxButton.OK, MessageBoxImage.Information);
+            MessageBox.Show(GlobalCons.LESSON_UPDATE_SMS, GlobalCons.MSG_TYPE_INFO, MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
         private void Save_Click(object sender, RoutedEventArgs e)

@@ -74,7 +74,7 @@ namespace TypingMaster.UserControls
 
         public void InitButtons()
         {
-            isKeyBoardInstalled = CommonMethod.IsKeyBoardInstalled("en");
+            isKeyBoardInstalled = CommonMethod.IsKeyBoardInstalled(FormalCons.TWO_LETTER_ISO_LANGUAGE_NAME);
 
             if (keyValuePairs == null)
                 return;

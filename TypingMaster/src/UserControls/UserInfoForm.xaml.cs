@@ -71,7 +71,7 @@ namespace TypingMaster.UserControls
             _globalDatabase.SaveSetting(AllSetting.RegistrationInfo, SettingValue);
             if (GlobalExtensionMethod.IsInternetAvailable())
             {
-                CommonMethod.PostKey(GlobalExtensionMethod.CustomEncode(UserSerial, Constant.replacer), UserInfo, "English", this.txtEmail.Text);
+                CommonMethod.PostKey(GlobalExtensionMethod.CustomEncode(UserSerial, Constant.replacer), UserInfo, FormalCons.API_LANGUAGE, this.txtEmail.Text);
             }
             // MessageBox.Show blocks, so OnInformationSave fires only after the user closes the
             // message.

@@ -142,9 +142,9 @@ namespace TypingMaster.UserControls
 
         private void WordPracticePage_Loaded(object sender, RoutedEventArgs e)
         {
-            GlobalExtensionMethod.SetCulture(InputTextBox, "en-US");
+            GlobalExtensionMethod.SetCulture(InputTextBox, FormalCons.CULTURE);
             Load();
-            isKeyBoardInstalled = CommonMethod.IsKeyBoardInstalled("en");
+            isKeyBoardInstalled = CommonMethod.IsKeyBoardInstalled(FormalCons.TWO_LETTER_ISO_LANGUAGE_NAME);
         } 
 
         public void Load()
